@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Sce.PlayStation.HighLevel.GameEngine2D;
-using Sce.PlayStation.HighLevel.GameEngine2D.Base;
 using System.IO;
 using TiledMax;
 using EntityEngine;
@@ -454,6 +453,7 @@ namespace GameBoyEngine
 				if(lines.Length != 11 || !lines[0].Equals("MAGIC!") || !lines[lines.Length-1].Equals("MAGIC!")){
 					File.Delete(savedLocation);
 					saveData();
+					return;
 				}
 				
 				try{

@@ -1,0 +1,55 @@
+/*
+ * The game's maps, read from /Application/Resources (the launcher stubs/psm links /Application to
+ * src/), and the obstacles that test a crash against them.
+ */
+using EntityEngine;
+using TiledMax;
+using Xunit;
+
+namespace GameBoyEngine.Tests
+{
+	public class MapTests
+	{
+		static readonly Map plates = Map.Open ("/Application/Resources/plates.tmx");
+
+		[Fact]
+		public void getTileIdReadsEachLayerInFileOrderAndZeroOutside ()
+		{
+			// The last of the 49 layers is obstacle 17's collision layer, a block from column 13, row 2.
+			Assert.Equal (1, plates.getTileId (13, 2, 48));
+			Assert.Equal (0, plates.getTileId (12, 2, 48));
+			Assert.Equal (0, plates.getTileId (-1, 2, 48));
+			Assert.Equal (0, plates.getTileId (20, 2, 48));
+			Assert.Equal (0, plates.getTileId (13, 18, 48));
+			Assert.Equal (0, plates.getTileId (13, 2, 49));
+
+			Map coins = Map.Open ("/Application/Resources/coins.tmx");
+			Assert.Equal (2, coins.getTileId (0, 5, 0));
+			Assert.Equal (34, coins.getTileId (27, 5, 0));
+			Assert.Equal (0, coins.getTileId (1, 5, 0));
+		}
+
+		static bool crashes (int plate, float x, int py, bool onGround)
+		{
+			World w = new World { console = new ConsoleCore (), py = py, onGround = onGround };
+			w.px = w.console.width / 3;
+			AppMain.obs.Clear ();
+			AppMain.addOBS (plates, w.console, plate);
+			AppMain.obs [0].x = x;
+			Entity.updateAll (AppMain.obs, w);
+			return w.crash;
+		}
+
+		[Fact]
+		public void anObstacleCrashesOnlyAPlayerOnGroundOnItsMarkedCells ()
+		{
+			// Plate 15 marks columns 8 and 9, rows 2 to 5; at x -5 it scrolls to -7, putting the
+			// player (x 53) over column (53 + 8 + 7) / 8 = 8.
+			Assert.True (crashes (15, -5, 24, true));
+			Assert.False (crashes (15, -5, 24, false));
+			Assert.False (crashes (15, -5, 56, true));
+			// The starting plate has no collision layer: 14 + 17 is obstacle 17's art.
+			Assert.False (crashes (14, -45, 24, true));
+		}
+	}
+}
