@@ -2,7 +2,9 @@
  * The game's maps, read from /Application/Resources (the launcher stubs/psm links /Application to
  * src/), and the obstacles that test a crash against them.
  */
+using System.Reflection;
 using EntityEngine;
+using Sce.PlayStation.HighLevel.GameEngine2D;
 using TiledMax;
 using Xunit;
 
@@ -27,6 +29,25 @@ namespace GameBoyEngine.Tests
 			Assert.Equal (2, coins.getTileId (0, 5, 0));
 			Assert.Equal (34, coins.getTileId (27, 5, 0));
 			Assert.Equal (0, coins.getTileId (1, 5, 0));
+		}
+
+		[Fact]
+		public void rawdrawPutsEachTileOfALayerOnTheConsole ()
+		{
+			ConsoleCore console = new ConsoleCore ();
+			console.loadSprites ("/Application/Resources/sprite_test.png", 32, 32);
+			console.frameStart ();
+			// Plate 15 holds gid 129 (sprite 128: column 0, row 4 of the sheet) in columns 8 and 9, rows 2 to 5.
+			plates.rawdraw (4, 0, 15, console, 0, 0, 40, 40);
+
+			RawSpriteTileList drawn = (RawSpriteTileList)typeof (ConsoleCore).GetField ("spriteTileList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue (console);
+			// The first sprite is the console's full-screen one; y counts up from the bottom.
+			Assert.Equal (9, drawn.Sprites.Count);
+			RawSpriteTile first = drawn.Sprites [1];
+			Assert.Equal (4 + 8 * 8, first.Quad.Bounds.Min.X);
+			Assert.Equal (144 - 8 - 2 * 8, first.Quad.Bounds.Min.Y);
+			Assert.Equal (0, first.TileIndex2D.X);
+			Assert.Equal (31 - 4, first.TileIndex2D.Y);
 		}
 
 		static bool crashes (int plate, float x, int py, bool onGround)
