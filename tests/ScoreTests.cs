@@ -4,7 +4,6 @@
  */
 using System.IO;
 using System.Linq;
-using GameBoyEngine;
 using Xunit;
 
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
