@@ -1,9 +1,16 @@
 /*
  * The game's maps, read from /Application/Resources (the launcher stubs/psm links /Application to
- * src/), and the obstacles that test a crash against them.
+ * src/), the obstacles that test a crash against them, and a game played up to a crash.
  */
+using System;
+using System.Collections.Concurrent;
+using System.Globalization;
+using System.IO;
 using System.Reflection;
+using System.Threading;
+using System.Xml;
 using EntityEngine;
+using Sce.PlayStation.Core.Input;
 using Sce.PlayStation.HighLevel.GameEngine2D;
 using TiledMax;
 using Xunit;
@@ -71,6 +78,42 @@ namespace GameBoyEngine.Tests
 			Assert.False (crashes (15, -5, 56, true));
 			// The starting plate has no collision layer: 14 + 17 is obstacle 17's art.
 			Assert.False (crashes (14, -45, 24, true));
+		}
+
+		[Fact]
+		public void readDoubleTakesADecimalPointUnderACommaLocale ()
+		{
+			XmlDocument doc = new XmlDocument ();
+			doc.LoadXml ("<layer opacity=\"0.5\"/>");
+			CultureInfo before = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo ("de-DE");
+			try {
+				Assert.Equal (0.5, doc.DocumentElement.ReadDouble ("opacity"));
+			} finally {
+				CultureInfo.CurrentCulture = before;
+			}
+		}
+
+		[Fact]
+		public void aCrashLeavesNoPickupForTheNextGame ()
+		{
+			// Start presses through the boot, splash and menu into a game, then no button: the
+			// player stands still until an obstacle crashes it, and the score table stays up.
+			ConcurrentQueue<string> lines = (ConcurrentQueue<string>)typeof (GamePad).GetField ("lines", BindingFlags.NonPublic | BindingFlags.Static).GetValue (null);
+			for (int i = 0; i < 100; i++) {
+				lines.Enqueue ("start");
+				lines.Enqueue ("");
+			}
+			StringWriter output = new StringWriter ();
+			Console.SetOut (TextWriter.Synchronized (output));
+			AppMain.collectables.Clear ();
+			AppMain.collectables.Add (new Entity (16, 16));
+			new Thread (() => AppMain.Main (new string[0])) { IsBackground = true }.Start ();
+
+			Assert.True (SpinWait.SpinUntil (() => output.ToString ().Contains ("fail.wav"), 120000));
+			// Let the crash's fade end and the score be saved.
+			Thread.Sleep (3000);
+			Assert.Empty (AppMain.collectables);
 		}
 	}
 }

@@ -421,6 +421,7 @@ namespace GameBoyEngine
 					if(w.crash){
 						console.pfail();
 						obs.Clear();
+						collectables.Clear();
 						w.crash = false;
 						w.movementRate = 2;
 						console.crazyFadeToBlack();

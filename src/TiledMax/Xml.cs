@@ -2,6 +2,7 @@
  * Extension methods that read one attribute from an XML node, falling back to a default when the
  * node has no attributes or lacks the named one.
  */
+using System.Globalization;
 using System.Xml;
 
 namespace TiledMax
@@ -30,7 +31,7 @@ namespace TiledMax
 		public static double ReadDouble (this XmlNode node, string tag_name, double default_value=1.0)
 		{
 			if (node.Attributes != null) {
-				return (node.Attributes [tag_name] != null) ? double.Parse (node.Attributes [tag_name].Value) : default_value;
+				return (node.Attributes [tag_name] != null) ? double.Parse (node.Attributes [tag_name].Value, CultureInfo.InvariantCulture) : default_value;
 			} else
 				return default_value;
 		}
