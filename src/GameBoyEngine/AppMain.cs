@@ -167,7 +167,7 @@ namespace GameBoyEngine
 				switch (state)
 				{
 				case STATE_BOOT: // Boot
-					map_l.rawdraw(0, (-64)+Math.Min(count,56), 4, console,0,0,40,40);
+					map_l.rawdraw(0, -64+Math.Min(count,56), PLATES_BOOT, console,0,0,40,40);
 					
 					if(count == 56){
 						console.psel();
@@ -178,10 +178,10 @@ namespace GameBoyEngine
 					}
 					break;
 				case STATE_SPLASH: // Splash
-					map_l.rawdraw(0, 0, 0, console,0,0,40,40);
-					map_l.rawdraw(0, 0, 8, console,0,0,40,40);
+					map_l.rawdraw(0, 0, PLATES_SAND, console,0,0,40,40);
+					map_l.rawdraw(0, 0, PLATES_SPLASH_SAND, console,0,0,40,40);
 					
-					map_l.rawdraw(0, 32+(int)(Math.Sin(wave) * 24), 1, console,0,0,40,40);
+					map_l.rawdraw(0, 32+(int)(Math.Sin(wave) * 24), PLATES_SEA, console,0,0,40,40);
 					
 					Entity.updateAll(inert,w);
 					Entity.drawAll(inert,w);
@@ -208,10 +208,10 @@ namespace GameBoyEngine
 						cliff = 1;
 					}
 					
-					map_l.rawdraw(0, 0, 0, console,0,0,40,40);
-					map_l.rawdraw(0, 0, 8, console,0,0,40,40);
+					map_l.rawdraw(0, 0, PLATES_SAND, console,0,0,40,40);
+					map_l.rawdraw(0, 0, PLATES_SPLASH_SAND, console,0,0,40,40);
 					
-					map_l.rawdraw(0, 32+(int)(Math.Sin(wave) * 24), 1, console,0,0,40,40);
+					map_l.rawdraw(0, 32+(int)(Math.Sin(wave) * 24), PLATES_SEA, console,0,0,40,40);
 					
 					Entity.updateAll(inert,w);
 					Entity.drawAll(inert,w);
@@ -250,14 +250,14 @@ namespace GameBoyEngine
 					}
 					break;
 				case STATE_GAME_OVER: // Game Over
-					map_l.rawdraw(0, 0, 0, console,0,0,40,40);
-					map_l.rawdraw(0, 32+(int)(Math.Sin(wave) * 24), 1, console,0,0,40,40);
-					map_l.rawdraw(0, 0, 9, console,0,0,40,40);
-					map_l.rawdraw(0, 0, 10, console,0,0,40,40);
+					map_l.rawdraw(0, 0, PLATES_SAND, console,0,0,40,40);
+					map_l.rawdraw(0, 32+(int)(Math.Sin(wave) * 24), PLATES_SEA, console,0,0,40,40);
+					map_l.rawdraw(0, 0, PLATES_GAME_OVER_BG, console,0,0,40,40);
+					map_l.rawdraw(0, 0, PLATES_GAME_OVER_TEXT, console,0,0,40,40);
 					
 					for(int id=0;id<9;id++){
 						if(w.lastSavedScore != id || !blink)
-							drawNumber(scores[id],(128),(15-id)*8, console);
+							drawNumber(scores[id],128,(15-id)*8, console);
 					}
 					
 					if(fadeHandled){
@@ -305,7 +305,7 @@ namespace GameBoyEngine
 							inCoinRun = true;
 						}else{
 							j = 0;
-							addOBS(map_l,console,r.Next(17)+ (PLATES_OBS_SANDCASTLE_1));
+							addOBS(map_l,console,r.Next(17)+ PLATES_OBS_SANDCASTLE_1);
 						}
 					}
 					
@@ -315,8 +315,8 @@ namespace GameBoyEngine
 					
 					int isOver = j%8;
 					
-					map_l.rawdraw(-isOver, 0, 0, console,0,0,40,40);
-					map_l.rawdraw(-isOver, 32+(int)(Math.Sin(wave) * 24), 1, console,0,0,40,40);
+					map_l.rawdraw(-isOver, 0, PLATES_SAND, console,0,0,40,40);
+					map_l.rawdraw(-isOver, 32+(int)(Math.Sin(wave) * 24), PLATES_SEA, console,0,0,40,40);
 					
 					Entity.updateAll(obs,w);
 					Entity.drawAll(obs,w);
