@@ -11,7 +11,7 @@ namespace EntityEngine
 		public int xoffset=0;
 		public int yoffset=0;
 		public float floater;
-		public float f;
+		public float wave;
 		public GameBoyEngine.ConsoleCore console;
 		public Random r = new Random();
 

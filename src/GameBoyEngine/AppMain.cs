@@ -131,7 +131,7 @@ namespace GameBoyEngine
 			int obsCount = 0;
 			int count = 0;
 			float wave = 1f;
-			int cliff = 0;
+			int menuChoice = 0;
 			
 			console.setWindowOff();
 			
@@ -161,7 +161,7 @@ namespace GameBoyEngine
 				count++;
 				wave += 0.05f;
 				w.floater += 0.1f;
-				w.f = wave;
+				w.wave = wave;
 				bool blink = count%2 == 0;
 				
 				switch (state)
@@ -199,13 +199,13 @@ namespace GameBoyEngine
 					}
 					break;
 				case STATE_MENU: // Menu
-					if(up && cliff ==1){
+					if(up && menuChoice ==1){
 						console.pping();
-						cliff = 0;
+						menuChoice = 0;
 					}
-					if(down&& cliff==0){
+					if(down&& menuChoice==0){
 						console.pping();
-						cliff = 1;
+						menuChoice = 1;
 					}
 					
 					map_l.rawdraw(0, 0, PLATES_SAND, console,0,0,40,40);
@@ -219,7 +219,7 @@ namespace GameBoyEngine
 					if(!select){
 						map_l.rawdraw(0, -4, PLATES_LOGO_BACK, console,0,0,40,40);
 						map_l.rawdraw(0, -4, PLATES_MENU, console,0,0,40,40);
-						if(cliff == 0)
+						if(menuChoice == 0)
 							map_l.rawdraw(0, -4, PLATES_MENU_PLAY, console,0,0,40,40);
 						else
 							map_l.rawdraw(0, -4, PLATES_MENU_SCORES, console,0,0,40,40);
@@ -230,7 +230,7 @@ namespace GameBoyEngine
 						map_l.rawdraw(0, -4, PLATES_HOW_TO, console,0,0,40,40);
 					}else if(start){
 						console.psel();
-						if(cliff == 0){
+						if(menuChoice == 0){
 							state = STATE_GAME;
 							console.fadeToBlack();
 							fadeHandled = true;
@@ -313,10 +313,10 @@ namespace GameBoyEngine
 						addCoin(w);
 					}
 					
-					int isOver = j%8;
+					int scrollOffset = j%8;
 					
-					map_l.rawdraw(-isOver, 0, PLATES_SAND, console,0,0,40,40);
-					map_l.rawdraw(-isOver, 32+(int)(Math.Sin(wave) * 24), PLATES_SEA, console,0,0,40,40);
+					map_l.rawdraw(-scrollOffset, 0, PLATES_SAND, console,0,0,40,40);
+					map_l.rawdraw(-scrollOffset, 32+(int)(Math.Sin(wave) * 24), PLATES_SEA, console,0,0,40,40);
 					
 					Entity.updateAll(obs,w);
 					Entity.drawAll(obs,w);
@@ -344,7 +344,7 @@ namespace GameBoyEngine
 							e.y = 8 + playingHeight + 16 + r.Next(-3,3);
 							e.addRenderer(new SmallSpriteRenderer());
 							e.addBehaviour(new OBSBehaviour());
-							if(88 + Math.Sin(w.f)*3*8 < playingHeight+16){
+							if(88 + Math.Sin(w.wave)*3*8 < playingHeight+16){
 								e.tilex = 10;
 								e.tiley = 3;
 								e.addBehaviour(new TimeOutBehaviour(15));
@@ -367,7 +367,7 @@ namespace GameBoyEngine
 							e.y = 8 + playingHeight + 16 + r.Next(-3,3);
 							e.addRenderer(new SmallSpriteRenderer());
 							e.addBehaviour(new OBSBehaviour());
-							if(88 + Math.Sin(w.f)*3*8 < playingHeight+16){
+							if(88 + Math.Sin(w.wave)*3*8 < playingHeight+16){
 								e.tilex = 10;
 								e.tiley = 3;
 								e.addBehaviour(new TimeOutBehaviour(15));

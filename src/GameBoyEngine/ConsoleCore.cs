@@ -150,10 +150,10 @@ namespace GameBoyEngine {
         public void frameEnd() {
             frameEnd(33);
         }
-        public void frameEnd(int target_fps) {
+        public void frameEnd(int frame_ms) {
             sw.Stop();
             long elapsedMS = sw.ElapsedMilliseconds;
-            int waitTime = (int)(target_fps-elapsedMS);
+            int waitTime = (int)(frame_ms-elapsedMS);
             if (waitTime > 0)
                 Thread.Sleep(waitTime);
         }
