@@ -26,7 +26,7 @@ namespace EntityEngine
 			// Each tile holds for 10 calls and offsets run from 0 to frameMax inclusive.
 			if (e.frame / 10 > e.frameMax)
 				e.frame = 0;
-			w.console.drawSprite (x, y, e.tilex + (e.frame) / 10, e.tiley, e.faceLeft,e.yflip);
+			w.console.drawSprite (x, y, e.tilex + e.frame / 10, e.tiley, e.faceLeft,e.yflip);
 		}
 	}
 }

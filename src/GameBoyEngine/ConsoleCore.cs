@@ -282,9 +282,7 @@ namespace GameBoyEngine {
 
             protected virtual void Dispose(Boolean disposing) {
                 if (disposing) {
-                    ShaderProgram shader_program = m_shader_program;
-                    Common.DisposeAndNullify<ShaderProgram>(ref shader_program);
-                    m_shader_program = shader_program;
+                    Common.DisposeAndNullify(ref m_shader_program);
                 }
             }
             #endregion
