@@ -57,7 +57,7 @@ namespace GameBoyEngine.Tests
 			Entity.updateAll (prints, w);
 			Assert.Empty (prints);
 
-			// With f 0 the sea's edge is at y 88.
+			// With wave 0 the sea's edge is at y 88.
 			Entity wet = new Entity (8, 8) { y = 90 }, dry = new Entity (8, 8) { y = 80 };
 			wet.addBehaviour (new WashAwayBehvaiour ());
 			dry.addBehaviour (new WashAwayBehvaiour ());
